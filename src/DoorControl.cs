@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class DoorControl : MonoBehaviour
+{
+    Animator animator;
+    public MessageCollision PressurePadOuter;
+    public MessageCollision PressurePadInner;
+    public ActionDetector ActionDetectorScript;
+    bool colliding;
+    public bool isOpen;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Overwrites any Inspector references. GameObject.Find returns the first object with that
+        // name, so every door uses the same pair of pads. If the player or a pad is missing,
+        // GetComponent on null throws here.
+        ActionDetectorScript = GameObject.FindWithTag("Player").GetComponent<ActionDetector>();
+        PressurePadOuter = GameObject.Find("PressurePadOuter").GetComponent<MessageCollision>();
+        PressurePadInner = GameObject.Find("PressurePadInner").GetComponent<MessageCollision>();
+        animator = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (PressurePadOuter.isColliding && ActionDetectorScript.isActivated)
+        {
+            OpenTheDoor();
+        }
+
+        // OpenTheDoor clears isActivated, so when both pads are occupied in one frame this second
+        // check fails and the door opens only once.
+        if (PressurePadInner.isColliding && ActionDetectorScript.isActivated)
+        {
+            OpenTheDoor();
+        }
+    }
+
+    void OnTriggerEnter()
+    {
+
+    }
+
+    void OpenTheDoor()
+    {
+        animator.SetTrigger("Open");
+        // Turning off the collider is what lets the player walk through.
+        gameObject.GetComponent<Collider>().enabled = false;
+        ActionDetectorScript.isActivated = false;
+        isOpen = true;
+    }
+    
+    public void CloseTheDoor()
+    {
+        animator.SetTrigger("Close");
+        gameObject.GetComponent<Collider>().enabled = true;
+        isOpen = false;
+    }
+
+
+    //For monster triggered door open
+    public void MonsterOpenTheDoor()
+    {
+        animator.SetTrigger("Open");
+        gameObject.GetComponent<Collider>().enabled = false;
+        isOpen = true;
+    }
+
+    public void MonsterCloseTheDoor()
+    {
+        animator.SetTrigger("Close");
+        gameObject.GetComponent<Collider>().enabled = true;
+        isOpen = false;
+    }
+
+}

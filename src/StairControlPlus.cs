@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class StairControlPlus : MonoBehaviour
+{
+    public GameObject ActionRef;
+    public bool colliding;
+    public GameObject PlayerRef;
+    public GameObject TopDestinationRef;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        ActionRef = GameObject.Find("ActionDetector");
+        PlayerRef = GameObject.Find("Main Camera");
+        // Requires a child named TopDestination, or this throws at startup.
+        TopDestinationRef = transform.Find("TopDestination").gameObject;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Fires only while the action key flag and contact overlap; clearing both here makes one
+        // key press trigger at most once.
+        if (ActionRef.GetComponent<ActionDetector>().isActivated == true && colliding == true)
+        {
+            gameObject.GetComponent<Collider>().enabled = false;
+            ActionRef.GetComponent<ActionDetector>().isActivated = false;
+            colliding = false;
+            // Player physics stay frozen and this collider stays off until ResetPlayer runs.
+            PlayerRef.GetComponent<Rigidbody>().isKinematic = true;
+        }
+    }
+
+    void ResetPlayer()
+    {
+        PlayerRef.GetComponent<Rigidbody>().isKinematic = false;
+        gameObject.GetComponent<Collider>().enabled = true;
+    }
+}
