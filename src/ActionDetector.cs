@@ -348,10 +348,37 @@ public class ActionDetector : MonoBehaviour {
 		} 
 	}
 
+	// Only the action targets' triggers put the player in position; a stair's or a pad's does not,
+	// so the stair button (shown only while not in position) still appears on a stair.
 	void OnTriggerEnter(Collider target) {
+		if (target.CompareTag(doorTag) || target.CompareTag(keyDoorTag)) {
+			doorRef = target.gameObject;
+		} else if (target.CompareTag(oliCageTag)) {
+			oliCageRef = target.gameObject;
+		} else if (target.CompareTag(elevatorDoorTag) || target.CompareTag(elevatorSwitchTag) || target.CompareTag(hagsElevatorSwitchTag)) {
+			elevatorDoorRef = target.gameObject;
+		} else if (target.CompareTag(switchTag)) {
+			dungeonSwitchRef = target.gameObject;
+		} else if (target.CompareTag(leverTag)) {
+			leverSwitchRef = target.gameObject;
+		} else if (target.CompareTag(paintingTag)) {
+			eventSwitchRef = target.gameObject;
+		} else if (target.CompareTag(chestTag)) {
+			castleChestRef = target.gameObject;
+		} else if (target.CompareTag(crystalBallTag)) {
+			crystalBallRef = target.gameObject;
+		} else if (target.CompareTag(shipTag)) {
+			shipRef = target.gameObject;
+		} else if (target.CompareTag(potionTag)) {
+			healthPotionRef = target.gameObject;
+		} else {
+			return;
+		}
+		isInPosition = true;
 	}
 
 	void OnTriggerExit() {
+		isInPosition = false;
 	}
 
 	/// <summary>

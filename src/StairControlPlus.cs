@@ -31,6 +31,19 @@ public class StairControlPlus : MonoBehaviour
         }
     }
 
+    // The stair's own trigger: colliding while the player is on the stair.
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.CompareTag("Player"))
+            colliding = true;
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.CompareTag("Player"))
+            colliding = false;
+    }
+
     void ResetPlayer()
     {
         PlayerRef.GetComponent<Rigidbody>().isKinematic = false;

@@ -190,9 +190,9 @@ public class StatePatternHag : MonoBehaviour
 
         CheckPlayerAngle();
 
-        // This runs every frame while health is at or below zero, so a new death coroutine starts
-        // each frame until Destroy takes effect after Animation_Death_Length.
-        if (monsterHealth <= 0)
+        // The death routine sets isDead at once, so it starts only once, on the first frame at or
+        // below zero health.
+        if (monsterHealth <= 0 && !animator.GetBool("isDead"))
         {
             StartCoroutine(EnemyDiesRoutine());
         }

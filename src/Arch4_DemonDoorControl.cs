@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Arch4_DemonDoorControl : MonoBehaviour
+{
+    Animator animator;
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    public void OpenTheDoor()
+    {
+        animator.SetTrigger("Open");
+        // Turning off the collider is what lets the player walk through.
+        gameObject.GetComponent<Collider>().enabled = false;
+        ActionDetector.instance.isActivated = false;
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// The Hag's first state: she stands at her place facing the player until the player comes in
+/// front of her or she is hit, then she flourishes.
+/// </summary>
+public class StandingStateHag : IHagState
+{
+    private readonly StatePatternHag hag;
+
+    public StandingStateHag(StatePatternHag statePatternHag)
+    {
+        hag = statePatternHag;
+    }
+
+    public void UpdateState()
+    {
+        hag.startPosition = hag.transform.position;
+        Rotate();
+
+        // A sword hit only wakes her here; it costs no health outside the fight.
+        if (hag.playerInFront || hag.isTakingDamage || hag.isTakingMagicDamage)
+        {
+            hag.isTakingDamage = false;
+            ToFlourishState();
+        }
+    }
+
+    void Rotate()
+    {
+        if (hag.playerTarget != null)
+        {
+            Vector3 targetDir = hag.playerTarget.transform.position - hag.transform.position;
+            targetDir.y = 0;
+            if (targetDir != Vector3.zero)
+            {
+                hag.transform.rotation = Quaternion.Lerp(hag.transform.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * hag.rotateSpeed);
+            }
+        }
+    }
+
+    public void OnTriggerEnter(Collider other)
+    {
+
+    }
+
+    public void OnTriggerExit(Collider other)
+    {
+
+    }
+
+    public void ToFlourishState()
+    {
+        hag.currentState = hag.flourishState;
+    }
+}
