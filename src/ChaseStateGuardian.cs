@@ -190,6 +190,7 @@ public class ChaseStateGuardian : IGuardianState
 
     public void ToPauseState()
     {
+        guardian.previousStateName = guardian.stateName; // Mend: the pause returns to the state named here, as after a back-step.
         if (guardian.path != null)
         {
             guardian.path = null;

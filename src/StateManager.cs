@@ -23,11 +23,6 @@ public class StateManager : MonoBehaviour {
 	}
 
 	void Awake () {
-		// The first scene holds a GameManager; when it is loaded again the kept one stays.
-		if (manager != null && manager != this) {
-			Destroy (gameObject);
-			return;
-		}
 		manager = this;
 		DontDestroyOnLoad (gameObject);
 	}
@@ -44,6 +39,8 @@ public class StateManager : MonoBehaviour {
 
 	public void CreateThePlayer (Vector3 position, Quaternion rotation) {
 		Player = Instantiate (playerPrefab, position, rotation) as GameObject;
+		// The scripts find the player by the prefab's name, without Unity's "(Clone)".
+		Player.name = playerPrefab.name;
 		DontDestroyOnLoad (Player);
 	}
 

@@ -34,7 +34,7 @@ public class LevelFlowTests
 		return StateManager.manager;
 	}
 
-	// A teleport zone away from the level starts; the player steps into it for one frame.
+	// A teleport zone away from the level starts; the player steps in (Enter, then Stay).
 	static void StepInto<T> () where T : Component
 	{
 		Vector3 at = new Vector3 (10, 2.5f, 10);
@@ -47,7 +47,7 @@ public class LevelFlowTests
 		Host.Frame ();
 		StateManager.manager.Player.transform.position = at;
 		StateManager.manager.Player.transform.rotation = Quaternion.Euler (0, 90, 0);
-		Host.Frame ();
+		Host.Frames (2);
 	}
 
 	[Fact]

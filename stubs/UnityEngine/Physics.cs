@@ -172,7 +172,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A trigger overlapping another collider, one of the two with a rigidbody, sends
-        /// OnTriggerEnter, then OnTriggerStay each step, then OnTriggerExit, to both objects.
+        /// OnTriggerEnter once, OnTriggerStay every step it touches, then OnTriggerExit, to both objects.
         /// A pair whose collider goes off or away ends without a message, as in Unity.
         /// </summary>
         internal static void Step()
@@ -186,7 +186,8 @@ namespace UnityEngine
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && Overlap(a, b)) now.Add((a, b));
                 }
-            foreach (var pair in now) Send(pair, contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in now.Where(p => !contacts.Contains(p)).ToList()) Send(pair, "OnTriggerEnter");
+            foreach (var pair in now) Send(pair, "OnTriggerStay");
             foreach (var pair in contacts.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToList()) Send(pair, "OnTriggerExit");
             contacts.Clear();
             contacts.UnionWith(now);
