@@ -1,24 +1,8 @@
 using UnityEngine;
 
-public class Hags_Elevator_Control : MonoBehaviour
+/// <summary>
+/// The lift up the Hag's tower; it opens and runs as the other lifts do.
+/// </summary>
+public class Hags_Elevator_Control : Elevator_Control_Plus
 {
-    Animator animator;
-
-    void Start()
-    {
-        animator = GetComponent<Animator>();
-    }
-
-    public void OpenElevatorDoor()
-    {
-        animator.SetTrigger("OpenDoor");
-        gameObject.GetComponent<Collider>().enabled = false;
-        ActionDetector.instance.isActivated = false;
-    }
-
-    public void OpenElevatorSwitch()
-    {
-        animator.SetTrigger("Activate");
-        ActionDetector.instance.isActivated = false;
-    }
 }
