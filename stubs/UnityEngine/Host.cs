@@ -19,7 +19,7 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the scripts' callbacks, logged as Unity's console would.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
-        public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+        internal static readonly string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -159,7 +159,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Log(Exception e)
+        internal static void Log(Exception e)
         {
             Errors.Add(e);
             Console.Error.WriteLine("[engine] " + e.GetType().Name + ": " + e.Message);
@@ -256,7 +256,6 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
             foreach (var c in source.components.Where(c => !(c is Transform)))
             {
                 var cc = (Component)c.CopyAsset();
@@ -351,7 +350,6 @@ namespace UnityEngine
         public static float time => (float)now;
         public static double timeAsDouble => now;
         public static float deltaTime { get; private set; }
-        public static float fixedDeltaTime = Host.FixedStep;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
 
@@ -368,13 +366,11 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) => Host.keysNow.Contains(key);
-        public static bool GetKey(KeyCode key) => Host.keysNow.Contains(key);
     }
 
     public enum KeyCode
     {
-        None, Escape, Space, Return, Tab, Backspace, UpArrow, DownArrow, LeftArrow, RightArrow,
-        A, D, E, Q, S, W, Mouse0, Mouse1
+        None, Escape
     }
 
     public static class Application
@@ -417,8 +413,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

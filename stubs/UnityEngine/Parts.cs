@@ -19,20 +19,18 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        HashSet<string> pending = new HashSet<string>();
         /// <summary>Every trigger set, in order, for the host to read.</summary>
         public List<string> triggers = new List<string>();
         public RuntimeAnimatorController runtimeAnimatorController;
 
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void SetTrigger(string name) { pending.Add(name); triggers.Add(name); }
-        public void ResetTrigger(string name) => pending.Remove(name);
+        public void SetTrigger(string name) => triggers.Add(name);
 
         internal override void OnCopied(Dictionary<Object, Object> map)
         {
             bools = new Dictionary<string, bool>(bools);
-            pending = new HashSet<string>(pending);
+            triggers = new List<string>();
         }
     }
 
@@ -55,8 +53,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material shared, instance;
 
-        public Material sharedMaterial { get => instance ?? shared; set { shared = value; instance = null; } }
-
         /// <summary>Reading it makes this renderer's own copy of the shared material, as Unity does.</summary>
         public Material material
         {
@@ -64,7 +60,7 @@ namespace UnityEngine
             set { instance = value; }
         }
 
-        internal override void OnCopied(Dictionary<Object, Object> map) { shared = sharedMaterial; instance = null; }
+        internal override void OnCopied(Dictionary<Object, Object> map) { shared = instance ?? shared; instance = null; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -76,7 +72,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float pitch = 1f, volume = 1f;
+        public float pitch = 1f;
         /// <summary>Every clip played, in order, for the host to read.</summary>
         public List<AudioClip> played = new List<AudioClip>();
 
