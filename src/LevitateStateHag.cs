@@ -27,7 +27,7 @@ public class LevitateStateHag : IHagState
             hag.animator.SetBool("isLevitating", true);
         }
 
-        FacePlayer();
+        hag.FacePlayer();
 
         if (hag.playerIsElevated)
         {
@@ -60,16 +60,6 @@ public class LevitateStateHag : IHagState
             }
         }
         return nearest;
-    }
-
-    void FacePlayer()
-    {
-        Vector3 targetDir = hag.playerTargetPosition - hag.transform.position;
-        targetDir.y = 0;
-        if (targetDir != Vector3.zero)
-        {
-            hag.transform.rotation = Quaternion.Lerp(hag.transform.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * hag.rotateSpeed);
-        }
     }
 
     public void OnTriggerEnter(Collider other)

@@ -16,26 +16,13 @@ public class StandingStateHag : IHagState
     public void UpdateState()
     {
         hag.startPosition = hag.transform.position;
-        Rotate();
+        hag.FacePlayer();
 
         // A sword hit only wakes her here; it costs no health outside the fight.
         if (hag.playerInFront || hag.isTakingDamage || hag.isTakingMagicDamage)
         {
             hag.isTakingDamage = false;
             ToFlourishState();
-        }
-    }
-
-    void Rotate()
-    {
-        if (hag.playerTarget != null)
-        {
-            Vector3 targetDir = hag.playerTarget.transform.position - hag.transform.position;
-            targetDir.y = 0;
-            if (targetDir != Vector3.zero)
-            {
-                hag.transform.rotation = Quaternion.Lerp(hag.transform.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * hag.rotateSpeed);
-            }
         }
     }
 

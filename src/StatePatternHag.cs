@@ -267,6 +267,19 @@ public class StatePatternHag : MonoBehaviour
         }
 
     }
+
+    public void FacePlayer() // Turn on the spot toward the player, level with the floor
+    {
+        if (playerTarget != null)
+        {
+            Vector3 targetDir = playerTarget.transform.position - transform.position;
+            targetDir.y = 0;
+            if (targetDir != Vector3.zero)
+            {
+                transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(targetDir), Time.deltaTime * rotateSpeed);
+            }
+        }
+    }
     
     #endregion
 
