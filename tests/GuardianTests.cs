@@ -34,6 +34,7 @@ public class GuardianTests
 	{
 		Host.Reset ();
 		StateManager.manager = null;
+		Game.current = new Game ();
 		new GameObject ("GameManager").AddComponent<StateManager> ();
 		player = Box ("ActionDetector", "Player", playerAt, Vector3.one * 0.5f);
 		player.AddComponent<Rigidbody> ();

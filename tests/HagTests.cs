@@ -25,6 +25,7 @@ public class HagTests
     void BuildRoom(Vector3 playerAt)
     {
         Host.Reset();
+        Game.current = new Game();
         player = new GameObject("ActionDetector") { tag = "Player" };
         player.transform.position = playerAt;
         player.AddComponent<HealthManager>().playerHealth = 100;

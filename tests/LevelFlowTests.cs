@@ -125,6 +125,32 @@ public class LevelFlowTests
 	}
 
 	[Fact]
+	public void HealthAndMana_GoToTheNextLevel_AndIntoTheSave ()
+	{
+		NewWorld ();
+		StartGame ();
+		GameObject trap = new GameObject ("Spikes");
+		trap.transform.position = new Vector3 (5, 2.5f, 5);
+		trap.AddComponent<BoxCollider> ().isTrigger = true;
+		trap.AddComponent<Animator> ();
+		trap.AddComponent<AudioSource> ();
+		trap.AddComponent<Spikes_Trap_Manager> ().AudioRef = new AudioClip ();
+		Host.Frame ();
+		StateManager.manager.Player.transform.position = trap.transform.position;
+		Host.Frame ();
+		HealthManager.instance.IncrementMana (100);
+
+		StepInto<TeleportController1> ();
+
+		Assert.Equal ("TheKeep_2", SceneManager.GetActiveScene ().name);
+		Assert.Equal ((60, 100), (HealthManager.instance.playerHealth, HealthManager.instance.manaHealth));
+		SaveLoad.Load ();
+		Level saved = SaveLoad.savedGames.Last ().Level;
+		Assert.Equal (("PlayStateScene3", "60", "100"), (saved.name, saved.playerHealth, saved.manaHealth));
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
 	public void Levels_AddOliWhenUnlocked_AndHideItOtherwise ()
 	{
 		NewWorld ();
