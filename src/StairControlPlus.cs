@@ -19,15 +19,19 @@ public class StairControlPlus : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Fires only while the action key flag and contact overlap; clearing both here makes one
-        // key press trigger at most once.
-        if (ActionRef.GetComponent<ActionDetector>().isActivated == true && colliding == true)
+        // Fires only while a press (the action or the rear button) and contact overlap; clearing
+        // them here makes one press climb at most once.
+        if ((ActionRef.GetComponent<ActionDetector>().isActivated == true || ActionRef.GetComponent<ActionDetector>().isRearActivated == true) && colliding == true)
         {
             gameObject.GetComponent<Collider>().enabled = false;
             ActionRef.GetComponent<ActionDetector>().isActivated = false;
+            ActionRef.GetComponent<ActionDetector>().isRearActivated = false;
             colliding = false;
-            // Player physics stay frozen and this collider stays off until ResetPlayer runs.
+            // Player physics stay frozen and this collider stays off while the player is taken to
+            // the top; ResetPlayer gives both back.
             PlayerRef.GetComponent<Rigidbody>().isKinematic = true;
+            ActionRef.transform.position = TopDestinationRef.transform.position;
+            ResetPlayer();
         }
     }
 

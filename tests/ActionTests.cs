@@ -296,21 +296,37 @@ public class ActionTests
 		Assert.Empty (Host.Errors);
 	}
 
-	[Fact]
-	public void APressOnTheStair_FreezesThePlayer_UntilItsResetPlayerEvent ()
+	static GameObject Stair (float z, Vector3 at, Vector3 top)
 	{
-		GameObject stair = Ahead ("Stair");
-		new GameObject ("TopDestination").transform.parent = stair.transform;
+		GameObject stair = Ahead ("Stair", z);
+		stair.transform.position += at;
+		GameObject destination = new GameObject ("TopDestination");
+		destination.transform.position = top;
+		destination.transform.parent = stair.transform;
 		stair.AddComponent<StairControlPlus> ();
+		return stair;
+	}
+
+	[Fact]
+	public void BothStairPresses_TakeThePlayerToTheTop_AndGiveBackPhysics ()
+	{
+		GameObject ahead = Stair (0.6f, Vector3.zero, new Vector3 (0, 2, 1));
+		GameObject behind = Stair (-0.6f, new Vector3 (10, 0, 0), new Vector3 (10, 2, -1));
 		Host.Frame ();
 		Rigidbody body = ad.Camera_PlayerView.GetComponent<Rigidbody> ();
 		Press ();
-		Assert.True (body.isKinematic);
-		Assert.False (stair.GetComponent<Collider> ().enabled);
-		Assert.False (ad.isActivated);
-		stair.SendMessage ("ResetPlayer");
-		Assert.False (body.isKinematic);
-		Assert.True (stair.GetComponent<Collider> ().enabled);
+		Assert.Equal (new Vector3 (0, 2, 1), ad.transform.position);
+		Assert.False (body.isKinematic || ad.isActivated);
+		Assert.True (ahead.GetComponent<Collider> ().enabled);
+
+		ad.transform.position = new Vector3 (10, 0, 0);
+		Host.Frame ();
+		Assert.True (ui.ButtonRearActionGO.activeSelf);
+		ad.RearButtonPressed ();
+		Host.Frame ();
+		Assert.Equal (new Vector3 (10, 2, -1), ad.transform.position);
+		Assert.False (body.isKinematic || ad.isRearActivated);
+		Assert.True (behind.GetComponent<Collider> ().enabled);
 		Assert.Empty (Host.Errors);
 	}
 
