@@ -56,6 +56,7 @@ public class End_Credits_Manager : MonoBehaviour {
 
     public void ReturnToStart() {
         CameraGUI.GetComponent<Camera>().enabled = true;
+        UIButtonListeners.instance.HUDPanelGO.SetActive(true);
         StateManager.manager.QuitNoSave();
     }
 

@@ -71,6 +71,12 @@ public class EndingTests
 		Host.Frames (2);
 		Assert.NotNull (StateManager.manager.Player);
 		Assert.Equal ("TheKeep_1", SceneManager.GetActiveScene ().name);
+		Assert.True (ui.HUDPanelGO.activeSelf);
+		GameObject stair = new GameObject ("Stair") { tag = "Stair" };
+		stair.transform.position = StateManager.manager.Player.transform.position + new Vector3 (0, 0, 0.6f);
+		stair.AddComponent<BoxCollider> ().size = new Vector3 (1, 1, 0.2f);
+		Host.Frames (2);
+		Assert.True (ui.ButtonActionGO.activeInHierarchy);
 		Assert.Empty (Host.Errors);
 	}
 }
