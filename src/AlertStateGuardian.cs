@@ -85,6 +85,7 @@ public class AlertStateGuardian : IGuardianState
         isAlerted = false;
         guardian.animator.SetBool("isAlerted", false);
         guardian.animator.SetBool("isIdling", true);
+        guardian.StopCoroutine(PauseRoutine);
         guardian.currentState = guardian.fightState;
     }
 

@@ -190,7 +190,8 @@ public class ChaseStateGuardian : IGuardianState
 
     public void ToPauseState()
     {
-        guardian.previousStateName = guardian.stateName; // Mend: the pause returns to the state named here, as after a back-step.
+        // Saves the state name before leaving, so the pause returns to this state.
+        guardian.previousStateName = guardian.stateName;
         if (guardian.path != null)
         {
             guardian.path = null;

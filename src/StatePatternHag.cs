@@ -179,6 +179,9 @@ public class StatePatternHag : MonoBehaviour
 
         // Update current state
         currentState.UpdateState();
+        // A sword blow is seen only by the state it lands in: outside the fight it costs nothing
+        // and is not kept for later.
+        isTakingDamage = false;
 
         // For Inspector Debugging
         currentStateName = currentState.ToString();

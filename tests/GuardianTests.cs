@@ -132,13 +132,21 @@ public class GuardianTests
 	}
 
 	[Fact]
-	public void Patrol_AlertsOnThePlayerBeside_AndFightsAtOnce ()
+	public void Patrol_AlertsOnThePlayerBeside_FightsAtOnce_AndDropsTheAlertsDecision ()
 	{
 		StatePatternGuardian g = World (At (1, 1), At (2, 2), At (1, 3), At (3, 3), At (3, 1), At (1, 1));
 		RunUntil (() => g.currentState == g.alertState);
 		Host.Frame ();
 		Assert.Same (g.fightState, g.currentState);
 		Assert.True (g.animator.GetBool ("isIdling"));
+		// The player steps up: fight drops to patrol, and the alert's pending decision must not
+		// take it back.
+		player.transform.position += new Vector3 (0, 0.5f, 0);
+		Host.Frame ();
+		for (int i = 0; i < 30; i++) {
+			Host.Frame ();
+			Assert.Same (g.patrolState, g.currentState);
+		}
 	}
 
 	// The guardian set chasing the player at playerAt from (1,1).

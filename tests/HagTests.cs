@@ -103,6 +103,7 @@ public class HagTests
         Host.Frames(2);
         Assert.Same(hag.flourishState, hag.currentState);
         Assert.Contains("isAlarmed", hag.animator.triggers);
+        hag.isTakingDamage = true;
         Host.Run(1.55f);
         Assert.Same(hag.chaseState, hag.currentState);
         Assert.Equal(200f, hag.monsterHealth);
@@ -110,6 +111,7 @@ public class HagTests
         RunUntil(() => hag.currentState == hag.fightState, 6);
         Host.Frame();
         Assert.Equal(new Vector3(0, 5, 2), hag.transform.position);
+        Assert.Equal(200f, hag.monsterHealth);
         Host.Run(0.6f);
         Assert.Contains("isAttacking", hag.animator.triggers);
 
