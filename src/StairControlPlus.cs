@@ -21,11 +21,12 @@ public class StairControlPlus : MonoBehaviour
     {
         // Fires only while a press (the action or the rear button) and contact overlap; clearing
         // them here makes one press climb at most once.
-        if ((ActionRef.GetComponent<ActionDetector>().isActivated == true || ActionRef.GetComponent<ActionDetector>().isRearActivated == true) && colliding == true)
+        ActionDetector detector = ActionRef.GetComponent<ActionDetector>();
+        if ((detector.isActivated == true || detector.isRearActivated == true) && colliding == true)
         {
             gameObject.GetComponent<Collider>().enabled = false;
-            ActionRef.GetComponent<ActionDetector>().isActivated = false;
-            ActionRef.GetComponent<ActionDetector>().isRearActivated = false;
+            detector.isActivated = false;
+            detector.isRearActivated = false;
             colliding = false;
             // Player physics stay frozen and this collider stays off while the player is taken to
             // the top; ResetPlayer gives both back.
