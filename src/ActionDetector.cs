@@ -130,14 +130,14 @@ public class ActionDetector : MonoBehaviour {
 				magicArmsRef = t.gameObject;
 			}
 		}
-		// The magic arms are optional in the hierarchy, but HideMagicArms below still uses
-		// magicArmsRef, so a player without Magic_Arms and with oliUnlocked false fails here.
+		// The magic arms are optional in the hierarchy: a player without Magic_Arms has none to
+		// set up or hide.
 		if (magicArmsRef != null) {
 			magicArmsAnimator = magicArmsRef.GetComponent<Animator> ();
 			magicArmsAnimator.runtimeAnimatorController = animController1;
 		}
 
-		if (!oliUnlocked) {
+		if (!oliUnlocked && magicArmsRef != null) {
 			HideMagicArms ();
 		}
 	}

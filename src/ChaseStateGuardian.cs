@@ -82,6 +82,15 @@ public class ChaseStateGuardian : IGuardianState
         if(guardian.transform.position == guardian.path.vectorPath[guardian.currentWaypoint])
         {
             guardian.currentWaypoint++;
+            // Past the last waypoint (the player's position when the path was asked for) the path
+            // is dropped, so UpdateState asks for a new one.
+            if (guardian.currentWaypoint >= guardian.path.vectorPath.Count)
+            {
+                guardian.path = null;
+                guardian.havePath = false;
+                guardian.isReadyToChase = false;
+                guardian.currentWaypoint = 0;
+            }
             CheckPlayer();
             CheckWall();
             guardian.startPosition = guardian.endPosition;
@@ -203,8 +212,7 @@ public class ChaseStateGuardian : IGuardianState
     }
 
     /// <summary>
-    /// A failed path is ignored, which leaves isReadyToChase false, so the guardian stands still
-    /// until the next request.
+    /// On a failed path the guardian stands still and asks again on the next frame.
     /// </summary>
     public void OnPathComplete(Path p)
     {
@@ -216,6 +224,10 @@ public class ChaseStateGuardian : IGuardianState
             // CheckPlayer can spot movement.
             lastPosition = guardian.playerTargetPosition; 
             guardian.currentWaypoint = 0;
+        }
+        else
+        {
+            guardian.havePath = false;
         }
     }
 }

@@ -11,12 +11,14 @@ public class DoorControl : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Overwrites any Inspector references. GameObject.Find returns the first object with that
-        // name, so every door uses the same pair of pads. If the player or a pad is missing,
-        // GetComponent on null throws here.
+        // Each door keeps the pads set on it in the Inspector. A pad left unset is found by name;
+        // GameObject.Find returns the first object with that name, so that only suits a scene with
+        // one door. If the player or a pad is missing, GetComponent on null throws here.
         ActionDetectorScript = GameObject.FindWithTag("Player").GetComponent<ActionDetector>();
-        PressurePadOuter = GameObject.Find("PressurePadOuter").GetComponent<MessageCollision>();
-        PressurePadInner = GameObject.Find("PressurePadInner").GetComponent<MessageCollision>();
+        if (PressurePadOuter == null)
+            PressurePadOuter = GameObject.Find("PressurePadOuter").GetComponent<MessageCollision>();
+        if (PressurePadInner == null)
+            PressurePadInner = GameObject.Find("PressurePadInner").GetComponent<MessageCollision>();
         animator = GetComponent<Animator>();
     }
 

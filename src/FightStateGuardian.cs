@@ -245,10 +245,8 @@ public class FightStateGuardian : IGuardianState
 
     public IEnumerator MaterialFlashWhite(float seconds)
     {
-        // The flash intensity is sampled once at the start, not animated, and then resets to black
-        // after the wait.
-        float lerp = Mathf.PingPong(Time.time, seconds) / seconds;
-        guardian.guardianMaterial.SetColor("_EmissionColor", Color.Lerp(Color.white, Color.black, lerp));
+        // The emission is white for the wait, then back to black.
+        guardian.guardianMaterial.SetColor("_EmissionColor", Color.white);
         yield return new WaitForSeconds(seconds);
         guardian.guardianMaterial.SetColor("_EmissionColor", Color.black);
         guardian.isFlashing = false;

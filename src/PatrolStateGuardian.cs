@@ -128,7 +128,7 @@ public class PatrolStateGuardian : IGuardianState
                         }
 
                         // Only the seeker is asked for a new path here; havePath stays true, so
-                        // UpdateState sends no duplicate request.
+                        // UpdateState sends no duplicate request unless this one fails.
                         seeker.StartPath(guardian.transform.position, guardian.patrolPointArray[guardian.currentPatrolPoint], OnPathComplete);
                     }
                     
@@ -212,12 +212,17 @@ public class PatrolStateGuardian : IGuardianState
 
     public void OnPathComplete(Path p)
     {
-        // Failed paths are dropped, so isReadyToPatrol keeps its previous value.
+        // On a failed path UpdateState asks again on the next frame; isReadyToPatrol keeps its
+        // previous value.
         if (p.error == false)
         {
             guardian.path = p;
             guardian.currentWaypoint = 0;
             guardian.isReadyToPatrol = true;
+        }
+        else
+        {
+            guardian.havePath = false;
         }
     }
 }

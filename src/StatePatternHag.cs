@@ -437,10 +437,8 @@ public class StatePatternHag : MonoBehaviour
 
     public IEnumerator MaterialFlashWhite(float seconds)
     {
-        // PingPong over 0.2 s gives lerp in 0..1, so the emission is set once between white and
-        // black depending on Time.time at the start. It is not animated over the wait.
-        float lerp = Mathf.PingPong(Time.time, seconds) / seconds;
-        hagMaterial.SetColor("_EmissionColor", Color.Lerp(Color.white, Color.black, lerp));
+        // The emission is white for the wait, then back to black.
+        hagMaterial.SetColor("_EmissionColor", Color.white);
 
         yield return new WaitForSeconds(seconds);
 

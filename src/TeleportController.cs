@@ -21,13 +21,12 @@ public class TeleportController : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider overlapping counts, not only the player.
+    /// Only the player counts, once each time it steps in.
     /// </summary>
-    private void OnTriggerStay()
+    private void OnTriggerEnter(Collider other)
     {
-        // Runs every physics step while anything overlaps, so the switch repeats each step unless
-        // the new state removes this zone.
-        managerRef.SwitchState(new Assets.Code.States.PlayStateScene2(managerRef));
+        if (other.CompareTag("Player"))
+            managerRef.SwitchState(new Assets.Code.States.PlayStateScene2(managerRef));
     }
 
 }

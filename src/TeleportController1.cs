@@ -20,10 +20,11 @@ public class TeleportController1 : MonoBehaviour
 
     }
 
-    private void OnTriggerStay()
+    private void OnTriggerEnter(Collider other)
     {
-        // Repeats every physics step while any collider remains inside this trigger.
-        manager.SwitchState(new Assets.Code.States.PlayStateScene3(manager));
+        // Once each time the player steps in; other colliders are not taken.
+        if (other.CompareTag("Player"))
+            manager.SwitchState(new Assets.Code.States.PlayStateScene3(manager));
     }
 
 }

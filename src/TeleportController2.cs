@@ -22,11 +22,11 @@ public class TeleportController2 : MonoBehaviour
 
     }
 
-    private void OnTriggerStay()
+    private void OnTriggerEnter(Collider other)
     {
-        // Each physics step inside the trigger starts another coroutine, so several delayed
-        // switches can queue up.
-        StartCoroutine(waitingForPlayerStop(2));
+        // One delayed switch each time the player steps in; other colliders are not taken.
+        if (other.CompareTag("Player"))
+            StartCoroutine(waitingForPlayerStop(2));
     }
 
     /// <summary>

@@ -261,11 +261,12 @@ public class ActionTests
 		Assert.Empty (Host.Errors);
 	}
 
-	static void Pad (string name, float z)
+	static MessageCollision Pad (string name, float z, float x = 0)
 	{
 		GameObject pad = new GameObject (name, typeof (MessageCollision));
-		pad.transform.position = new Vector3 (0, 0, z);
+		pad.transform.position = new Vector3 (x, 0, z);
 		pad.AddComponent<BoxCollider> ().isTrigger = true;
+		return pad.GetComponent<MessageCollision> ();
 	}
 
 	[Fact]
@@ -293,6 +294,27 @@ public class ActionTests
 		control.MonsterOpenTheDoor ();
 		Assert.True (control.isOpen && !door.GetComponent<Collider> ().enabled);
 		Assert.Equal (new[] { "Open", "Close", "Open", "Close", "Open" }, animator.triggers);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
+	public void TwoDoors_EachOpensFromItsOwnPads ()
+	{
+		DoorControl[] doors = new DoorControl[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject door = new GameObject ("Door");
+			door.transform.position = new Vector3 (10 * i, 0, 1);
+			door.AddComponent<BoxCollider> ();
+			door.AddComponent<Animator> ();
+			doors[i] = door.AddComponent<DoorControl> ();
+			doors[i].PressurePadOuter = Pad ("PressurePadOuter", 0, 10 * i);
+			doors[i].PressurePadInner = Pad ("PressurePadInner", 2, 10 * i);
+		}
+		ad.transform.position = new Vector3 (10, 0, 0);
+		Host.Frame ();
+		Press (5);
+		Assert.True (doors[1].isOpen);
+		Assert.False (doors[0].isOpen);
 		Assert.Empty (Host.Errors);
 	}
 

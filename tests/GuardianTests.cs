@@ -206,6 +206,38 @@ public class GuardianTests
 		Assert.Empty (Host.Errors);
 	}
 
+	[Fact]
+	public void Chase_OntoThePlayersPlaceUnseen_AsksForANewPathThere ()
+	{
+		// Eyes at head height: its rays pass over the player and the player stays over 0.7 away.
+		StatePatternGuardian g = Chasing (At (1, 4));
+		g.eyes.localPosition = Vector3.up;
+		RunUntil (() => g.transform.position == At (1, 4));
+		Host.Frames (3);
+		player.transform.position = At (3, 4);
+		RunUntil (() => g.transform.position == At (3, 4));
+		Assert.Same (g.chaseState, g.currentState);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
+	public void ChaseAndPatrol_WithNoWayThere_AskAgainUntilAWallGoes ()
+	{
+		StatePatternGuardian g = Chasing (At (5, 5));
+		GameObject split = Box ("Split", "Wall", At (3.5f, 3), new Vector3 (0.2f, 1, 9));
+		Host.Frames (5);
+		Assert.Null (g.path);
+		Object.Destroy (split);
+		RunUntil (() => g.path != null);
+
+		g = World (At (1, 1), At (6, 6), At (1, 9), At (1, 9), At (1, 9), At (1, 1));
+		Host.Frames (5);
+		Assert.Equal (At (1, 1), g.transform.position);
+		Object.Destroy (GameObject.Find ("WallN"));
+		RunUntil (() => g.transform.position == At (1, 9));
+		Assert.Empty (Host.Errors);
+	}
+
 	static StatePatternGuardian Fighting ()
 	{
 		StatePatternGuardian g = World (At (1, 1), At (1, 2));

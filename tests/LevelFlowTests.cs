@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Assets.Code.States;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -124,6 +126,33 @@ public class LevelFlowTests
 		Assert.Empty (Host.Errors);
 	}
 
+	// A zone at the level's start: a monster in it is not taken; the player is, once, and stays in it.
+	[Theory]
+	[InlineData (typeof (TeleportController), 0, 2.5f, -7)]
+	[InlineData (typeof (TeleportController1), 0, 2.5f, -7)]
+	[InlineData (typeof (TeleportController2), 0, 1.5f, 0)]
+	public void ATeleport_TakesOnlyThePlayer_OncePerEntry (Type teleport, float x, float y, float z)
+	{
+		NewWorld ();
+		StateManager manager = StartGame ();
+		manager.Player.transform.position = new Vector3 (20, 0, 20);
+		GameObject zone = new GameObject ("Teleport");
+		zone.transform.position = new Vector3 (x, y, z);
+		zone.AddComponent<BoxCollider> ().isTrigger = true;
+		zone.AddComponent (teleport);
+		GameObject monster = new GameObject ("Guardian") { tag = "Enemy" };
+		monster.transform.position = zone.transform.position;
+		monster.AddComponent<BoxCollider> ();
+		monster.AddComponent<Rigidbody> ();
+		Host.Run (2.5f);
+		Assert.Single (SaveLoad.savedGames);
+
+		manager.Player.transform.position = zone.transform.position;
+		Host.Run (2.5f);
+		Assert.Equal (2, SaveLoad.savedGames.Count);
+		Assert.Empty (Host.Errors);
+	}
+
 	[Fact]
 	public void HealthAndMana_GoToTheNextLevel_AndIntoTheSave ()
 	{
@@ -178,6 +207,18 @@ public class LevelFlowTests
 	}
 
 	[Fact]
+	public void APlayerWithoutMagicArms_StartsAGame ()
+	{
+		NewWorld ();
+		FirstScene.Build ().GetComponent<StateManager> ().playerPrefab.transform.Find ("Magic_Arms").gameObject.name = "Arms";
+		Host.Frame ();
+		GameObject.Find ("MainMenu_Scroll").SendMessage ("CallStartGame");
+		Host.Frames (2);
+		Assert.Null (StateManager.manager.Player.GetComponent<ActionDetector> ().magicArmsRef);
+		Assert.Empty (Host.Errors);
+	}
+
+	[Fact]
 	public void HealthThatIsNoNumber_StopsTheEntryBeforeSaving ()
 	{
 		NewWorld ();
@@ -207,6 +248,26 @@ public class LevelFlowTests
 		Assert.Equal ("PlayStateScene7", SaveLoad.savedGames.Single ().Level.name);
 	}
 
+	[Serializable]
+	public class NotASave
+	{
+		public static bool read;
+
+		[OnDeserialized]
+		void Read (StreamingContext context) { read = true; }
+	}
+
+	[Fact]
+	public void Load_RefusesAFileOfAnyOtherType ()
+	{
+		string dir = NewWorld ();
+		using (FileStream file = File.Create (Path.Combine (dir, "savedGames.gd")))
+			new BinaryFormatter ().Serialize (file, new List<NotASave> { new NotASave () });
+		Assert.Throws<SerializationException> (SaveLoad.Load);
+		Assert.False (NotASave.read);
+		Assert.Empty (SaveLoad.savedGames);
+	}
+
 	[Fact]
 	public void TargetFrameRate_TurnsVSyncOffAndSetsTheRate ()
 	{
@@ -219,7 +280,7 @@ public class LevelFlowTests
 	}
 
 	[Fact]
-	public void Highest_ComparesAsNumbers_AndTheEscapeNeverRaisesIt ()
+	public void Highest_ComparesAsNumbers_AndTheEscapeRaisesItIntoTheSave ()
 	{
 		NewWorld ();
 		StateManager manager = StartGame ();
@@ -231,10 +292,12 @@ public class LevelFlowTests
 		Host.Frame ();
 		Assert.Equal ("Escape_Hags_Castle", SceneManager.GetActiveScene ().name);
 		Assert.Equal ("26", Game.current.Level.number);
-		Assert.Equal ("20", Game.current.PlayerData.PlayerArray[0, 2]);
+		Assert.Equal ("26", Game.current.PlayerData.PlayerArray[0, 2]);
+		SaveLoad.Load ();
+		Assert.Equal ("26", SaveLoad.savedGames.Last ().Level.highestLevelNumber);
 
 		manager.SwitchState (new PlayStateScene25 (manager));
-		Assert.Equal ("25", Game.current.Level.highestLevelNumber);
+		Assert.Equal ("26", Game.current.Level.highestLevelNumber);
 	}
 
 	[Fact]

@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 namespace Assets.Code.States
 {
     /// <summary>
-    /// Escape_Hags_Castle state; unlike the others it never raises highestLevelNumber, so entering
-    /// it leaves the recorded progress as it was.
+    /// Level state for the Escape_Hags_Castle scene; entry loads the scene if needed, places the
+    /// player, restores stats, raises the highest level and saves.
     /// </summary>
     public class PlayStateScene26 : Code.Interfaces.IStateBase
     {
@@ -43,10 +43,15 @@ namespace Assets.Code.States
 			HealthManager.instance.manaHealth = mpHealth;
 
 
-			// Number is set to "26" without the usual highest-level compare that follows this step
-			// elsewhere.
 			manager.gameRef.Level.name = "PlayStateScene26";
 			manager.gameRef.Level.number = "26";
+
+			int scene = int.Parse (Game.current.Level.number);
+			int highest = int.Parse (Game.current.Level.highestLevelNumber);
+
+			if (scene > highest) {
+				Game.current.Level.highestLevelNumber = Game.current.Level.number;
+			}
 
 			if (int.Parse (Game.current.Level.oliUnlocked) == 1) {
 				manager.AddOli ();
@@ -54,8 +59,7 @@ namespace Assets.Code.States
 				manager.HideOli ();
 			}
 
-			// Column 2 gets the unchanged highest level, so a save made here still points at the
-			// last level that raised it.
+			// Columns 1 and 2 are written before Save so the save reflects this level.
 			Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
 			Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 2] = Game.current.Level.highestLevelNumber;
 			SaveLoad.Save();
