@@ -65,7 +65,7 @@ public class ChestControl : MonoBehaviour
         {
             case Pickup.PR_Badhealth_Fish:
                 GameObject prefabBadHealthFish = Resources.Load("Pickups/PR_Badhealth_Fish") as GameObject;
-                GameObject cloneBadHealthFish = Instantiate(prefabBadHealthFish, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneBadHealthFish = Instantiate(prefabBadHealthFish, transform.position, Quaternion.identity);
                 cloneBadHealthFish.transform.parent = transform;
                 StartCoroutine(DecrementHealth(10));
                 StartCoroutine(ParticleEffectDark());
@@ -74,14 +74,14 @@ public class ChestControl : MonoBehaviour
             // This case has no particle effect, so no warble sound plays after opening.
             case Pickup.PR_Evil_Eyes:
                 GameObject prefabEvilEyes = Resources.Load("Pickups/PR_Evil_Eyes") as GameObject;
-                GameObject cloneEvilEyes = Instantiate(prefabEvilEyes, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneEvilEyes = Instantiate(prefabEvilEyes, transform.position, Quaternion.identity);
                 cloneEvilEyes.transform.parent = transform;
                 StartCoroutine(DecrementHealth(20));
                 break;
 
             case Pickup.PR_Health_Apple:
                 GameObject prefabHealthApple = Resources.Load("Pickups/PR_Health_Apple") as GameObject;
-                GameObject cloneHealthApple = Instantiate(prefabHealthApple, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneHealthApple = Instantiate(prefabHealthApple, transform.position, Quaternion.identity);
                 cloneHealthApple.transform.parent = transform;
                 StartCoroutine(IncrementHealth(60));
                 StartCoroutine(ParticleEffect());
@@ -91,7 +91,7 @@ public class ChestControl : MonoBehaviour
             // and the -20 mana arrive together, about animLength later.
             case Pickup.PR_Health_Cake:
                 GameObject prefabHealthCake = Resources.Load("Pickups/PR_Health_Cake") as GameObject;
-                GameObject cloneHealthCake = Instantiate(prefabHealthCake, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneHealthCake = Instantiate(prefabHealthCake, transform.position, Quaternion.identity);
                 cloneHealthCake.transform.parent = transform;
                 StartCoroutine(IncrementHealth(50));
                 StartCoroutine(DecrementMana(20));
@@ -100,7 +100,7 @@ public class ChestControl : MonoBehaviour
 
             case Pickup.PR_Health_Pie:
                 GameObject prefabHealthPie = Resources.Load("Pickups/PR_Health_Pie") as GameObject;
-                GameObject cloneHealthPie = Instantiate(prefabHealthPie, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneHealthPie = Instantiate(prefabHealthPie, transform.position, Quaternion.identity);
                 cloneHealthPie.transform.parent = transform;
                 StartCoroutine(IncrementHealth(40));
                 StartCoroutine(ParticleEffect());
@@ -108,7 +108,7 @@ public class ChestControl : MonoBehaviour
 
             case Pickup.PR_Health_Vial:
                 GameObject prefabHealthVial = Resources.Load("Pickups/PR_Health_Vial") as GameObject;
-                GameObject cloneHealthVial = Instantiate(prefabHealthVial, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneHealthVial = Instantiate(prefabHealthVial, transform.position, Quaternion.identity);
                 cloneHealthVial.transform.parent = transform;
                 StartCoroutine(IncrementHealth(100));
                 StartCoroutine(ParticleEffect());
@@ -116,7 +116,7 @@ public class ChestControl : MonoBehaviour
 
             case Pickup.PR_Magic_EvilGem:
                 GameObject prefabMagicEvilGem = Resources.Load("Pickups/PR_Magic_EvilGem") as GameObject;
-                GameObject cloneMagicEvilGem = Instantiate(prefabMagicEvilGem, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneMagicEvilGem = Instantiate(prefabMagicEvilGem, transform.position, Quaternion.identity);
                 cloneMagicEvilGem.transform.parent = transform;
                 StartCoroutine(DecrementMana(20));
                 StartCoroutine(DecrementHealth(10));
@@ -125,7 +125,7 @@ public class ChestControl : MonoBehaviour
 
             case Pickup.PR_Magic_Ogham:
                 GameObject prefabMagicOgham = Resources.Load("Pickups/PR_Magic_Ogham") as GameObject;
-                GameObject cloneMagicOgham = Instantiate(prefabMagicOgham, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneMagicOgham = Instantiate(prefabMagicOgham, transform.position, Quaternion.identity);
                 cloneMagicOgham.transform.parent = transform;
                 StartCoroutine(IncrementMana(50));
                 StartCoroutine(ParticleEffect());
@@ -133,7 +133,7 @@ public class ChestControl : MonoBehaviour
 
             case Pickup.PR_Magic_Vial:
                 GameObject prefabMagicVial = Resources.Load("Pickups/PR_Magic_Vial") as GameObject;
-                GameObject cloneMagicVial = Instantiate(prefabMagicVial, transform.position, Quaternion.identity) as GameObject;
+                GameObject cloneMagicVial = Instantiate(prefabMagicVial, transform.position, Quaternion.identity);
                 cloneMagicVial.transform.parent = transform;
                 // Restores potionManaAmount, which is 100.
                 StartCoroutine(IncrementMana(potionManaAmount));
@@ -179,7 +179,7 @@ public class ChestControl : MonoBehaviour
         yield return new WaitForSeconds(animLength);
         // Create Fx
         GameObject prefab = Resources.Load("Pickups/PR_Pickup_Pop") as GameObject;
-        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity);
         clone.transform.parent = transform;
         clone.transform.position = transform.position + offset;
         SFX_Chest_Source.clip = SFX_PickupWarble;
@@ -196,7 +196,7 @@ public class ChestControl : MonoBehaviour
         yield return new WaitForSeconds(animLength);
         // Create Fx
         GameObject prefab = Resources.Load("Pickups/PR_Pickup_Pop_Dark") as GameObject;
-        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity);
         clone.transform.parent = transform;
         clone.transform.position = transform.position + offset;
         SFX_Chest_Source.clip = SFX_PickupWarble;

@@ -55,7 +55,7 @@ public class CrystalBall_Control : MonoBehaviour
         yield return new WaitForSeconds(animLength);
         // Create Fx
         GameObject prefab = Resources.Load("Pickups/PR_Pickup_Pop") as GameObject;
-        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(prefab, transform.position, Quaternion.identity);
         clone.transform.parent = transform;
         clone.transform.position = transform.position + offset;
     }

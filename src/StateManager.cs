@@ -38,7 +38,7 @@ public class StateManager : MonoBehaviour {
 	}
 
 	public void CreateThePlayer (Vector3 position, Quaternion rotation) {
-		Player = Instantiate (playerPrefab, position, rotation) as GameObject;
+		Player = Instantiate (playerPrefab, position, rotation);
 		// The scripts find the player by the prefab's name, without Unity's "(Clone)".
 		Player.name = playerPrefab.name;
 		DontDestroyOnLoad (Player);
