@@ -52,9 +52,8 @@ public class AngleRadar : MonoBehaviour
             {
                 isElevated = false;
             }
-            Vector3 targetPosition = playerTarget.transform.position - this.transform.position;
-            Quaternion TargetQRotation = Quaternion.LookRotation(targetPosition);
-            this.transform.rotation = TargetQRotation;
+            Vector3 targetDir = playerTarget.transform.position - this.transform.position;
+            this.transform.rotation = Quaternion.LookRotation(targetDir);
 
             // The radar counts as oriented when the yaw is within 10 degrees of 0, 90, 180 or 270,
             // so the player sits nearly along a grid axis.

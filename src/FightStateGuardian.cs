@@ -51,16 +51,11 @@ public class FightStateGuardian : IGuardianState
     {
         Vector3 targetPosition = guardian.playerTarget.transform.position;
         Quaternion lookAtRotation = Quaternion.LookRotation(targetPosition - guardian.eyes.transform.position);
-        Quaternion lookAtRotationOnlyY;
-        lookAtRotationOnlyY = Quaternion.Euler(guardian.transform.eulerAngles.x, lookAtRotation.eulerAngles.y, guardian.transform.eulerAngles.z);
+        Quaternion lookAtRotationOnlyY = Quaternion.Euler(guardian.transform.eulerAngles.x, lookAtRotation.eulerAngles.y, guardian.transform.eulerAngles.z);
 
         guardian.transform.rotation = Quaternion.Lerp(guardian.transform.rotation, lookAtRotationOnlyY, Time.deltaTime * guardian.rotateSpeed);
-        {
-            Vector3 position;
-            // Snaps x and z to whole units so the guardian stays on grid cells while it fights.
-            position = new Vector3(Mathf.Round(guardian.transform.position.x), guardian.transform.position.y, Mathf.Round(guardian.transform.position.z));
-            guardian.transform.position = position;
-        }
+        // Snaps x and z to whole units so the guardian stays on grid cells while it fights.
+        guardian.transform.position = new Vector3(Mathf.Round(guardian.transform.position.x), guardian.transform.position.y, Mathf.Round(guardian.transform.position.z));
     }
 
     public void CheckPlayer()

@@ -23,9 +23,8 @@ public class HagsAngleRadar : MonoBehaviour
 
     private void FixedUpdate()
     {
-        Vector3 targetPosition = playerTarget.transform.position - this.transform.position;
-        Quaternion TargetQRotation = Quaternion.LookRotation(targetPosition);
-        this.transform.rotation = TargetQRotation;
+        Vector3 targetDir = playerTarget.transform.position - this.transform.position;
+        this.transform.rotation = Quaternion.LookRotation(targetDir);
 
         if (this.transform.rotation.eulerAngles.y >= 350 && this.transform.rotation.eulerAngles.y <= 360 || this.transform.rotation.eulerAngles.y >= 0 && this.transform.rotation.eulerAngles.y <= 10 || this.transform.rotation.eulerAngles.y >= 80 && this.transform.rotation.eulerAngles.y <= 100 || this.transform.rotation.eulerAngles.y >= 170 && this.transform.rotation.eulerAngles.y <= 190 || this.transform.rotation.eulerAngles.y >= 260 && this.transform.rotation.eulerAngles.y <= 280)
         {

@@ -322,9 +322,8 @@ public class StatePatternHag : MonoBehaviour
     
     public void StartParticles() // Particle explosion when Hag dies
     {
-        var DeathSmoke = transform.position;
         GameObject deathSmokeParticle = Instantiate(Resources.Load("PR_HagsDeath_Explosion", typeof(GameObject))) as GameObject;
-        deathSmokeParticle.transform.position = DeathSmoke;
+        deathSmokeParticle.transform.position = transform.position;
         // The smoke object is removed after 10 s on its own timer, so it outlives the Hag, which
         // is destroyed right after this call.
         Destroy(deathSmokeParticle, 10f);
