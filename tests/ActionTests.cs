@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Acting on what is ahead (issue 3): a game going, the example's player at the origin facing +z,
+// Acting on what is ahead: a game going, the example's player at the origin facing +z,
 // and what it faces: a tag, a body the ray hits, a trigger over the player's cell.
 public class ActionTests
 {

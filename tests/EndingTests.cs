@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The ending (issue 6): a game going, the player at the ship with its waiting End_Credits_Manager.
+// The ending: a game going, the player at the ship with its waiting End_Credits_Manager.
 public class EndingTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Pathfinding;
 using UnityEngine;
 using Xunit;
 
-// The guardian (issue 4) in a walled room with the player, run by the stand-in's loop.
+// The guardian in a walled room with the player, run by the stand-in's loop.
 public class GuardianTests
 {
 	static GameObject player;

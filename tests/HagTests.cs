@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Hag (issue 5): her states, magic, room and voice, run by the stand-in's loop in her tower.
+// The Hag: her states, magic, room and voice, run by the stand-in's loop in her tower.
 public class HagTests
 {
     StatePatternHag hag;

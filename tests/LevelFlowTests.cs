@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Level flow and saving (issue 2): the first scene of the example, run by the stand-in's loop.
+// Level flow and saving: the first scene of the example, run by the stand-in's loop.
 public class LevelFlowTests
 {
 	static readonly Vector3 KeepStart = new Vector3 (0, 2.5f, -7);

@@ -42,9 +42,9 @@ namespace Assets.Code.States
             int playerhealthValue = int.Parse(Game.current.Level.playerHealth);
             // int.Parse throws on empty, non-numeric or out-of-range text, so a bad save value
             // stops the rest of the setup, including the save.
-            int manhealthValue = int.Parse(Game.current.Level.manaHealth);
+            int manahealthValue = int.Parse(Game.current.Level.manaHealth);
             HealthManager.instance.playerHealth = playerhealthValue;
-            HealthManager.instance.manaHealth = manhealthValue;
+            HealthManager.instance.manaHealth = manahealthValue;
 
             //build the game class so its easy to save/load the player data 
             manager.gameRef.Level.name = "PlayStateScene18";
@@ -72,7 +72,7 @@ namespace Assets.Code.States
                 manager.HideOli();
             }
 
-            //save the game class to the playerpwefs
+            //save the game class to the save file
             Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
             // Column 1 holds the level name and column 2 the highest level for this player's row.
             // Both are written before Save so the saved data includes them.

@@ -42,9 +42,9 @@ namespace Assets.Code.States
             int playerhealthValue = int.Parse(Game.current.Level.playerHealth);
             // Any health, mana, level or unlock value that int.Parse cannot read throws, and the
             // remaining steps including SaveLoad.Save are skipped.
-            int manhealthValue = int.Parse(Game.current.Level.manaHealth);
+            int manahealthValue = int.Parse(Game.current.Level.manaHealth);
             HealthManager.instance.playerHealth = playerhealthValue;
-            HealthManager.instance.manaHealth = manhealthValue;
+            HealthManager.instance.manaHealth = manahealthValue;
 
             //build the game class so its easy to save/load the player data 
             manager.gameRef.Level.name = "PlayStateScene19";
@@ -71,7 +71,7 @@ namespace Assets.Code.States
                 manager.HideOli();
             }
 
-            //save the game class to the playerpwefs
+            //save the game class to the save file
             Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
             // Column 2 of the player's row takes the highest level after the update above, and
             // Save persists both columns.

@@ -43,9 +43,9 @@ namespace Assets.Code.States
             int playerhealthValue = int.Parse(Game.current.Level.playerHealth);
             // int.Parse throws on text it cannot read as an int, which aborts setup before the
             // game is saved.
-            int manhealthValue = int.Parse(Game.current.Level.manaHealth);
+            int manahealthValue = int.Parse(Game.current.Level.manaHealth);
             HealthManager.instance.playerHealth = playerhealthValue;
-            HealthManager.instance.manaHealth = manhealthValue;
+            HealthManager.instance.manaHealth = manahealthValue;
 
             //build the game class so its easy to save/load the player data 
             manager.gameRef.Level.name = "PlayStateScene2";
@@ -72,7 +72,7 @@ namespace Assets.Code.States
                 manager.HideOli();
             }
 
-            //save the game class to the playerpwefs
+            //save the game class to the save file
             Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
             // The row index comes from GameData.playerNumber. Columns 1 and 2 are filled before
             // Save so they are written out.
